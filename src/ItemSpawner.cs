@@ -3,8 +3,7 @@ using System.Collections.Generic;
 using Unit.Item;
 
     /// <summary>
-    /// Item pool indexed by id with two lists; ids of 2 or more are always freshly instantiated,
-    /// and pushing them back would index past the end.
+    /// Item pool indexed by id with five lists, one per item id from 0 to 4.
     /// </summary>
     public class ItemSpawner : SingletonMonoBehaviour<ItemSpawner>
     {
@@ -12,7 +11,7 @@ using Unit.Item;
 
         public ItemSpawner()
         {
-            for (int i = 0; i < 2; i++)
+            for (int i = 0; i < 5; i++)
             {
                 var myList = new List<BaseItem>();
                 poolItem.Add(myList);

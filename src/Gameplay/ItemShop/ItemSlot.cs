@@ -56,12 +56,14 @@ namespace Gameplay.ItemShop
         }
 
         /// <summary>
-        /// Unlike OnEnable, this has no empty-slot check and reads myItem.id directly.
+        /// Like OnEnable, an empty slot keeps whatever the scene set up.
         /// </summary>
         public void Reset()
         {
-            currentQuantity.text = "you own: " + Singleton<UserData>.Instance.UserItemData.quantityOfItem[myItem.id];
-
+            if (myItem)
+            {
+                currentQuantity.text = "you own: " + Singleton<UserData>.Instance.UserItemData.quantityOfItem[myItem.id];
+            }
         }
 
         public void ShowItemInfo()
