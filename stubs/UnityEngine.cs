@@ -14,8 +14,12 @@ namespace UnityEngine
     {
         public string name;
         internal bool destroyed;
+        static int instances;
+        readonly int instanceId = ++instances;
 
         public static implicit operator bool(Object o) => o is not null && !o.destroyed;
+
+        public int GetInstanceID() => instanceId;
 
         public static Object Instantiate(Object original) => Engine.Instantiate((GameObject)original);
 

@@ -137,6 +137,9 @@ public class GameTests
 
         Program.Do("click item-5-buy");
         Assert.Equal(string.Empty, Text("item-description"));
+        Program.Do("click item-4-info");
+        Program.Do("click item-5-info");
+        Assert.Equal(string.Empty, Text("item-description"));
     }
 
     [Fact]
@@ -164,6 +167,9 @@ public class GameTests
         Program.Do("click tower-2-info");
         Assert.Equal("Cannon 3-1: level 3 cannon tower", Text("tower-description"));
         Program.Do("click tower-8-buy");
+        Assert.Equal(string.Empty, Text("tower-description"));
+        Program.Do("click tower-2-info");
+        Program.Do("click tower-8-info");
         Assert.Equal(string.Empty, Text("tower-description"));
     }
 

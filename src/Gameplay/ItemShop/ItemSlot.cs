@@ -68,7 +68,7 @@ namespace Gameplay.ItemShop
 
         public void ShowItemInfo()
         {
-            myManager.itemDescription.text = myItem.description;
+            myManager.itemDescription.text = myItem ? myItem.description : string.Empty;
         }
     }
 }

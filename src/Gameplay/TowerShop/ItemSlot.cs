@@ -48,7 +48,7 @@ namespace Gameplay.TowerShop
 
         public void ShowTowerInfo()
         {
-            description.text = myTower.description;
+            description.text = myTower ? myTower.description : string.Empty;
         }
         
         /// <summary>

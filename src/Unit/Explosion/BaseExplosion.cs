@@ -48,9 +48,8 @@ namespace Unit.Explosion
 
         void OnEnable()
         {
-            // All blasts share the "explode" tag, so the KillCoroutines call in Reset2 stops the
-            // return timers of every blast, not just this one.
-            Timing.RunCoroutine(IEReturnPool(timeLife), Segment.Update, "explode");
+            // Each blast tags its return timer with its own id, so Reset2 stops only this one.
+            Timing.RunCoroutine(IEReturnPool(timeLife), Segment.Update, "explode" + GetInstanceID());
             if (audioSource!=null)
             {
                 audioSource.Play();
@@ -75,7 +74,7 @@ namespace Unit.Explosion
 
         public virtual void Reset2()
         {
-            Timing.KillCoroutines("explode");
+            Timing.KillCoroutines("explode" + GetInstanceID());
             this.CancelInvoke();
         }
     }
