@@ -82,10 +82,10 @@ namespace Gameplay.Spawners
         {
             GameObject t = Instantiate(Resources.Load(Constant.PrefabPath.Tower(id, level, branch))) as GameObject;
 
-            BaseTower towerappsth = t.GetComponent<BaseTower>();
-            towerappsth.Init();
-            towerappsth.gameObject.SetActive(true);
-            return towerappsth;
+            BaseTower tower = t.GetComponent<BaseTower>();
+            tower.Init();
+            tower.gameObject.SetActive(true);
+            return tower;
         }
         /// <summary>
         /// The tower's own id, level and branch choose the stack, so they must lie inside the grid
