@@ -248,9 +248,9 @@ namespace Unit.Enemy
         protected void ChangeMoveAnimation(Vector3 targetPoint)
         {
             dir = targetPoint - transform.position;
-            float tg = Mathf.Atan2(dir.y, dir.x) * Mathf.Rad2Deg;
+            float heading = Mathf.Atan2(dir.y, dir.x) * Mathf.Rad2Deg;
 
-            if (tg > 120)
+            if (heading > 120)
             {
                 if (animationState != AnimationState.MoveLeft)
                 {
@@ -259,7 +259,7 @@ namespace Unit.Enemy
                 }
                 
             }
-            else if (tg > 60)
+            else if (heading > 60)
             {
                 if (animationState != AnimationState.MoveUp)
                 {
@@ -269,7 +269,7 @@ namespace Unit.Enemy
                 }
                 
             }
-            else if (tg > -60)
+            else if (heading > -60)
             {
                 if (animationState != AnimationState.MoveRight)
                 {
@@ -279,7 +279,7 @@ namespace Unit.Enemy
                 }
                 
             }
-            else if (tg > -120)
+            else if (heading > -120)
             {
                 if (animationState != AnimationState.MoveDown)
                 {
