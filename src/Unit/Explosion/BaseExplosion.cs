@@ -39,7 +39,7 @@ namespace Unit.Explosion
 
         void OnTriggerEnter2D(Collider2D collision)
         {
-            if (collision.tag == "enemy")
+            if (collision.tag == Constant.Tag.Enemy)
             {
                 var ec = collision.GetComponent<Unit.Enemy.EnemyController>();
                 ec.TakeDamage(damage);
